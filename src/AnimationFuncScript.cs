@@ -15,11 +15,12 @@ public class AnimationFuncScript : MonoBehaviour
                 GameObject.Find("GameScripts").GetComponent<Lottery>().ShowCar();
                 break;
             case "CoinsUpdate":
-                // The saved coin total is both submitted to the leaderboard and shown in the
-                // game's coin label.
+                // The saved coin total is submitted to the leaderboard, shown in the game's coin
+                // label and taken as the game's coins, which GameOver saves.
                 int score = ObscuredPrefs.GetInt("Coins");
                 SA_Singleton<GooglePlayManager>.instance.SubmitScoreById("YOUR_LEADERBOARD_ID", score);
                 GameObject.Find("GameScripts").GetComponent<GameScript>().CoinsText.text = score.ToString();
+                GameObject.Find("GameScripts").GetComponent<GameScript>().Coins = score;
                 break;
             case "GameLoad":
                 Application.LoadLevel("Game");

@@ -21,12 +21,12 @@ public class CarCollision : MonoBehaviour {
 		}else if(other.name == "ScoreCounter(Clone)"){
 			Game.AddScore();
 			CoinsAudio.clip = bonusclip;
-			GetComponent<AudioSource>().Play();
+			CoinsAudio.Play();
 		}else if(other.name == "Coin(Clone)"){
 			Game.AddCoin();
 			other.transform.position = new Vector2(10,8);
 			CoinsAudio.clip = coinclip;
-			GetComponent<AudioSource>().Play();
+			CoinsAudio.Play();
 		}
 	}
 

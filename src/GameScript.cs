@@ -69,6 +69,7 @@ public class GameScript : MonoBehaviour {
         // run must be undone here.
         Time.timeScale = 1;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        SetCar();
         MaxScore = ObscuredPrefs.GetInt("MaxScore");
         Top.text = "Top: " + MaxScore;
         // GameCount is written only in GameOver, so this branch runs until the first run ends.
