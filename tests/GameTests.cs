@@ -150,14 +150,14 @@ public class GameTests {
 
 	[Fact]
 	public void CodeInfoSpeaksThePhonesLanguage(){
-		Play("click ButtonHandlerFunc CodeInfo");
-		Assert.Contains("dialog \"Code panel info\"", Printed());
 		string lang = Environment.GetEnvironmentVariable("LANG");
-		Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
-		Program.Load();
+		foreach (string[] c in new[] { new[] { "en_US.UTF-8", "Code panel info" }, new[] { "ru_RU.UTF-8", "О панели кодов" } }){
+			Environment.SetEnvironmentVariable("LANG", c[0]);
+			Program.Load();
+			Play("click ButtonHandlerFunc CodeInfo");
+			Assert.Contains("dialog \"" + c[1] + "\"", Printed());
+		}
 		Environment.SetEnvironmentVariable("LANG", lang);
-		Play("click ButtonHandlerFunc CodeInfo");
-		Assert.Contains("dialog \"О панели кодов\"", Printed());
 	}
 
 	[Fact]
