@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 	public class Object {
 		public virtual string name { get; set; }
-		public override string ToString(){ return name; }
 
 		/// <summary>Only GameObjects are copied: a new object "NAME(Clone)" with the same kinds of components.</summary>
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
