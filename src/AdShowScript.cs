@@ -41,11 +41,12 @@ public class AdShowScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds twenty to the stored coin total and saves it at once, so 35 stored coins become 55
-    /// before the reward panel appears.
+    /// When the ad was shown, adds twenty to the stored coin total and saves it at once, so 35 stored
+    /// coins become 55 before the reward panel appears.
     /// </summary>
     private void OnVideoFinished(bool ad_was_shown)
     {
+        if (!ad_was_shown) return;
         ObscuredInt coins = ObscuredPrefs.GetInt("Coins");
         coins = coins + 20;
         ObscuredPrefs.SetInt("Coins", coins);

@@ -13,6 +13,7 @@ public class GPG : MonoBehaviour {
 	/// Toggles the connection. Disconnecting stores "disconnect" so Start will not reconnect.
 	/// </summary>
 	public void Connect () {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 		if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED) {
 			GooglePlayConnection.instance.disconnect();

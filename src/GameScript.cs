@@ -179,7 +179,6 @@ public class GameScript : MonoBehaviour {
             GooglePlayManager.instance.UnlockAchievementById(NEWBIE_ACHIEVEMENT_ID);
             GooglePlayManager.instance.IncrementAchievementById(AMATEUR_ACHIEVEMENT_ID, 1);
             GooglePlayManager.instance.IncrementAchievementById(PROFESSIONAL_ACHIEVEMENT_ID, 1);
-            GooglePlayManager.instance.IncrementAchievementById(PROFESSIONAL_ACHIEVEMENT_ID, 1);
             GooglePlayManager.instance.IncrementAchievementById(GEEK_ACHIEVEMENT_ID, 1);
             if (Score == 0)
             {

@@ -27,6 +27,11 @@ public class GameTests {
 	static string Label(string name){ return Script<Text>(name).text; }
 	string Printed(){ string s = screen.ToString(); screen.GetStringBuilder().Clear(); return s; }
 
+	static int Steps(string shown, string achievement){
+		Match m = Regex.Match(shown, "YOUR_" + achievement + "_ACHIEVEMENT_ID ([0-9]+)");
+		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+	}
+
 	static void Crash(){
 		Play(GameObject.Find("Boot(Clone)") != null ? "hit Boot" : "hit Truck");
 	}
@@ -79,6 +84,8 @@ public class GameTests {
 
 	[Fact]
 	public void CrashEndsRunSavesAndOffersLotteryVideoNewBestRatingAndGift(){
+		GooglePlayManager.instance.ShowAchievementsUI();
+		string steps = Printed();
 		StartRunWithCoins(100);
 		PlayerPrefs.SetInt("GameCount", 2);
 		Script<GameScript>().GameCount = 2;
@@ -96,6 +103,8 @@ public class GameTests {
 		Assert.Contains("no car on the road", Printed());
 		GooglePlayManager.instance.ShowLeaderBoardsUI();
 		Assert.Contains("YOUR_COINS_LEADERBOARD_ID 100", Printed());
+		GooglePlayManager.instance.ShowAchievementsUI();
+		Assert.Equal(Steps(steps, "PROFESSIONAL") + 1, Steps(Printed(), "PROFESSIONAL"));
 
 		StartRunWithCoins(99);
 		PlayerPrefs.SetInt("GameCount", 5);
@@ -205,6 +214,9 @@ public class GameTests {
 	public void RewardedVideoAddsTwentySavedCoins(){
 		StartRunWithCoins(35);
 		Crash();
+		AdColony.OnVideoFinished(false);
+		Assert.Equal(35, ObscuredPrefs.GetInt("Coins"));
+		Assert.False(Shown("CoinsGiftPanel"));
 		Play("click ShowVideo");
 		Assert.Equal(55, ObscuredPrefs.GetInt("Coins"));
 		Assert.True(Shown("CoinsGiftPanel") && !Shown("GameOver_AdShow"));
