@@ -101,13 +101,12 @@ public class ButtonHandler : MonoBehaviour {
 			}
 			break;
 		case "CodeInfo":
-			AndroidMessage siy;
 			// language is empty until the locale callback arrives, so the English text is shown
 			// until then.
 			if (language == "ru"){
-				siy = AndroidMessage.Create("О панели кодов", "Вы вошли в панель ввода кодов. Внизу написан ваш код, который вы можете давать другим пользователям Speed Driver для ввода в эту панель и получения подарка. Вы же в свою очередь можете брать такие-же коды у других пользователей и вводить их в приложение на своем телефоне.");
+				AndroidMessage.Create("О панели кодов", "Вы вошли в панель ввода кодов. Внизу написан ваш код, который вы можете давать другим пользователям Speed Driver для ввода в эту панель и получения подарка. Вы же в свою очередь можете брать такие-же коды у других пользователей и вводить их в приложение на своем телефоне.");
 			}else{
-				siy = AndroidMessage.Create("Code panel info", "Welcome to the gift code screen!\nOn this screen you can find your personal gift code as well as exchange gift codes with other Speed Driver players in order to receive some coins.");
+				AndroidMessage.Create("Code panel info", "Welcome to the gift code screen!\nOn this screen you can find your personal gift code as well as exchange gift codes with other Speed Driver players in order to receive some coins.");
 			}
 			break;
 		default:
