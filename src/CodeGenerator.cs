@@ -107,15 +107,15 @@ public class CodeGenerator : MonoBehaviour {
 	/// rejected, and the file is created holding it so it stays rejected later.
 	/// </summary>
 	bool CheckCodeXML(string code){
-		bool s = true;
+		bool unused = true;
 		if (File.Exists(path)){
 			XmlTextReader textReader = new XmlTextReader (path);
 			textReader.XmlResolver = null;
-			while (textReader.Read () && s)
+			while (textReader.Read () && unused)
 			{
 				if (textReader.IsStartElement ("Code") && !textReader.IsEmptyElement && textReader.ReadString() == code)
 				{
-					s = false;
+					unused = false;
 					Debug.Log("false");
 				}
 			}
@@ -123,11 +123,11 @@ public class CodeGenerator : MonoBehaviour {
 			Debug.Log("true");
 		}else{
 			if (code == ObscuredPrefs.GetString("YourCode")){
-				s = false;
+				unused = false;
 			}
 			SaveCode(false, ObscuredPrefs.GetString("YourCode"));
 		}
-		return s;
+		return unused;
 	}
 
 	/// <summary>
@@ -143,27 +143,27 @@ public class CodeGenerator : MonoBehaviour {
 		if (code.text != string.Empty){
 			// Nine is the length of a personal code: 3 digits, 'F' and 5 letters.
 			if (code.text.Length >= 9){
-				int one = 0;
-				int two = 0;
-				string ntwo = string.Empty;
+				int checksum = 0;
+				int sum = 0;
+				string part = string.Empty;
 				// The first three characters are read as the checksum; a non-numeric prefix leaves
-				// one at 0.
-				ntwo = ntwo + code.text[0] + code.text[1] + code.text[2];
-				int.TryParse(ntwo, out one);
-				ntwo = string.Empty;
+				// checksum at 0.
+				part = part + code.text[0] + code.text[1] + code.text[2];
+				int.TryParse(part, out checksum);
+				part = string.Empty;
 				for(int i = 3; i <= code.text.Length-1; i++){
-					two = two + Convert.ToInt32(code.text[i]);
-					ntwo = ntwo + code.text[i];
+					sum = sum + Convert.ToInt32(code.text[i]);
+					part = part + code.text[i];
 				}
-				Debug.Log(one);
-				Debug.Log(two);
-				Debug.Log(ntwo);
+				Debug.Log(checksum);
+				Debug.Log(sum);
+				Debug.Log(part);
 
 				bool check = CheckCodeXML(code.text);
 
 				// The checksum must match, must not be a multiple of 3, and the code must not have
 				// been used before.
-				if ((one == two) && (one % 3 != 0) && check){
+				if ((checksum == sum) && (checksum % 3 != 0) && check){
 					switch (code.text[3]){
 					case 'F':
 						int invfr = PlayerPrefs.GetInt("invitecount");
